@@ -109,10 +109,10 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
                 }
                 else
                 {
-                    this.tbResult.Text = "Error. Company Code doesn't exist.";
-
                     this.clearControllers();
                     this.disableControllers();
+
+                    this.tbResult.Text = "Error. Company Code doesn't exist.";
 
                 }
             }
