@@ -576,7 +576,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
                     result = LocationRefDataCache.Instance.GetCountries().ToList();
                 }
 
-                if (result != null)
+                if (result != null && result.Count > 0)
                 {
                     foreach (var country in result)
                     {
