@@ -92,6 +92,7 @@ namespace Tests
         [Fact]
         public void CheckShowsTheCompany()
         {
+            this.Check("500200");
             this.Check("500100");
 
             Assert.Equal("Success. Company Code exist.", this.Text("tbResult"));

@@ -95,6 +95,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
                     this.tbResult.Text = "Success. Company Code exist.";
                     this.tbCompanyName.Text = CompanyToProcess.Name.ToString();
 
+                    this.disableControllers();
                     setCompanyState();
 
                     this.tbCompanyNewName.Enabled = true;
