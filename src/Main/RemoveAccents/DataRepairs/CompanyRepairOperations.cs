@@ -686,7 +686,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
             // 
             this.lblResult.AutoSize = true;
             this.lblResult.Location = new System.Drawing.Point(25, 47);
-            this.lblResult.Name = "blResult";
+            this.lblResult.Name = "lblResult";
             this.lblResult.Size = new System.Drawing.Size(40, 13);
             this.lblResult.TabIndex = 22;
             this.lblResult.Text = "Result:";
@@ -703,7 +703,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
             // 
             this.lblCompanyName.AutoSize = true;
             this.lblCompanyName.Location = new System.Drawing.Point(25, 72);
-            this.lblCompanyName.Name = "lblEntityName";
+            this.lblCompanyName.Name = "lblCompanyName";
             this.lblCompanyName.Size = new System.Drawing.Size(40, 13);
             this.lblCompanyName.TabIndex = 22;
             this.lblCompanyName.Text = "Name:";
@@ -711,7 +711,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
             // tbCompanyName
             // 
             this.tbCompanyName.Location = new System.Drawing.Point(67, 69);
-            this.tbCompanyName.Name = "tbEntityName";
+            this.tbCompanyName.Name = "tbCompanyName";
             this.tbCompanyName.ReadOnly = true;
             this.tbCompanyName.Size = new System.Drawing.Size(200, 20);
             this.tbCompanyName.TabIndex = 24;
@@ -720,7 +720,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
             // 
             this.lblCompanyState.AutoSize = true;
             this.lblCompanyState.Location = new System.Drawing.Point(25, 97);
-            this.lblCompanyState.Name = "lblEntityState";
+            this.lblCompanyState.Name = "lblCompanyState";
             this.lblCompanyState.Size = new System.Drawing.Size(40, 13);
             this.lblCompanyState.TabIndex = 22;
             this.lblCompanyState.Text = "State:";
@@ -728,7 +728,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
             // tbCompanyState
             // 
             this.tbCompanyState.Location = new System.Drawing.Point(67, 94);
-            this.tbCompanyState.Name = "tbEntityState";
+            this.tbCompanyState.Name = "tbCompanyState";
             this.tbCompanyState.ReadOnly = true;
             this.tbCompanyState.Size = new System.Drawing.Size(200, 20);
             this.tbCompanyState.TabIndex = 24;
@@ -819,7 +819,7 @@ namespace AlneDex.Database.Community.Migration.Companies.DataRepairs
             // 
             this.cbChangeCountry.Enabled = false;
             this.cbChangeCountry.Location = new System.Drawing.Point(11, 155);
-            this.cbChangeCountry.Name = "tbDeactivateName";
+            this.cbChangeCountry.Name = "cbChangeCountry";
             this.cbChangeCountry.Size = new System.Drawing.Size(179, 20);
             this.cbChangeCountry.TabIndex = 6;
             // 
